@@ -7,6 +7,8 @@ namespace ICompliance.Models
 {
     public partial class DiagramBuilderModel
     {
+        private DiagramProperties _model = new DiagramProperties();
+
         public DiagramProperties Model
         {
             get { return _model; }

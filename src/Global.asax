@@ -1,0 +1,1 @@
+<%@ Application Inherits="ICompliance.MvcApplication" Language="C#" %>
