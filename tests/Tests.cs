@@ -92,7 +92,7 @@ namespace ICompliance.Tests {
 
         [Theory]
         [InlineData(typeof(AuthenticateException), "Account/Login", "", "", "False", "True")]
-        [InlineData(typeof(SecurityException), "", "Security Alert!", "Error Details: boom", "True", "False")]
+        [InlineData(typeof(SecurityException), "", "Security Alert!", "You do not have permission to access that function.", "True", "False")]
         [InlineData(typeof(InvalidOperationException), "", "Unexpected Error!", "Error Details: boom", "True", "False")]
         public void AjaxErrorGivesJson(Type type, string url, string title, string details, string isShowError, string isLoginPage) {
             var controller = new FailingController();

@@ -67,7 +67,7 @@ namespace ICompliance.Helper.Attributes {
             //Request via ajax only.
             if(filterContext.HttpContext.Request.IsAjaxRequest()) {
                 //message
-                innerMessage = String.IsNullOrEmpty(redirectToURL) ? "An unexpected error has occurred.<br /><br />A ticket regarding this error has been logged with ID <b>" + ticketId + "</b>.<br /><br />Error Details: " + filterContext.Exception.Message : "";
+                innerMessage = !String.IsNullOrEmpty(errorMessage) ? errorMessage : String.IsNullOrEmpty(redirectToURL) ? "An unexpected error has occurred.<br /><br />A ticket regarding this error has been logged with ID <b>" + ticketId + "</b>.<br /><br />Error Details: " + filterContext.Exception.Message : "";
                 if(!isLayoutPage) {
                     innerMessage = "";
                     errorTitle = "";
