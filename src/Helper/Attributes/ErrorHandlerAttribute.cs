@@ -30,8 +30,7 @@ namespace ICompliance.Helper.Attributes {
             // These are exact type matches, so subclasses of these exceptions fall through to the
             // last branch.
             if( (filterContext.Exception.GetType() == typeof (AuthenticateException))) {
-                AuthenticateException exSession = (AuthenticateException)filterContext.Exception;
-                innerMessage = exSession.Message;
+                innerMessage = filterContext.Exception.Message;
                 // This is relative on purpose: the non-ajax branch adds "/", giving
                 // "/Account/Login". Other exceptions leave it empty, so they redirect to "/".
                 redirectToURL = "Account/Login";
@@ -42,8 +41,7 @@ namespace ICompliance.Helper.Attributes {
                 errorTitle = "Security Alert!";
                 errorMessage = "You do not have permission to access that function.";
             } else if(filterContext.Exception.GetType() == typeof(ValidationException)) {
-                ValidationException exValidation = (ValidationException)filterContext.Exception;
-                innerMessage = exValidation.Message;
+                innerMessage = filterContext.Exception.Message;
             } else {
                 innerMessage = filterContext.Exception.Message;
             }
