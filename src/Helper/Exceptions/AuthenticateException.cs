@@ -17,8 +17,8 @@ namespace ICompliance.Helper.Exceptions {
             }
         }
 
-        public AuthenticateException(String _message = null) {
-            this._Message = _message;
+        public AuthenticateException(String message = null) {
+            this._Message = message;
         }
     }
 }
